@@ -80,7 +80,7 @@ public class BikerControl : MonoBehaviour
 	private bool isnitro=false;
 	private Quaternion frot;
 	private Quaternion brot;
-	private CamSmoothFollow camfollow;
+	private MotorCamera camfollow;
 	private MotionBlur cameramotionblur;
 
 	private float motionbluramt;
@@ -159,7 +159,7 @@ public class BikerControl : MonoBehaviour
 		
 		
 		// camera
-		camfollow=GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CamSmoothFollow>();
+		camfollow=GameObject.FindGameObjectWithTag("MainCamera").GetComponent<MotorCamera>();
 		
 		
 		// sound

@@ -10,7 +10,7 @@ public class EngineUpgradeHandler : MonoBehaviour {
 	private UILabel moneylabel;
 	private UpgradeHandler upgradehandler;
 	
-	private bool ischecked;
+	public bool ischecked;
 	
 	void Start () {
 		// Starts unchecked on every load, whatever "isengineupgrade" holds.

@@ -9,7 +9,7 @@ public class FirstPositionHandler : MonoBehaviour {
 	private UILabel moneylabel;
 	private UpgradeHandler upgradehandler;
 	
-	private bool ischecked;
+	public bool ischecked;
 	
 	void Start () {
 		ischecked = false;

@@ -70,6 +70,8 @@ public class HudController : MonoBehaviour {
 		
 		totallapslabel=totallaps.GetComponent<UILabel>();
 		
+		currentlaplabel=currentlap.GetComponent<UILabel>();
+		
 		needletr=needle.transform;
 		
 	

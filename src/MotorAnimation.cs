@@ -3,7 +3,7 @@ using UnityEngine;
 public class MotorAnimation : MonoBehaviour {
 	public Transform player;
 	public Animations animations;
-	MotorControl bikeScript;
+	Bike bikeScript;
 	Animation playeranimation;
 	
 	string right, left, ride, back, stand;
@@ -23,7 +23,7 @@ public class MotorAnimation : MonoBehaviour {
 	
 	void Awake()
 	{
-		bikeScript = transform.GetComponent<MotorControl>();
+		bikeScript = transform.GetComponent<Bike>();
 		playeranimation = player.animation;
 		right=animations.right.name;
 		left = animations.left.name;

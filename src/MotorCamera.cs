@@ -15,17 +15,20 @@ public class MotorCamera : MonoBehaviour {
 	float xVelocity;
 	int Switch;
 	float backAngle;
-	MotorControl carScript;
+	Bike carScript;
 	public LayerMask lineOfSightMask = 0;
 	Transform tr;
 	
 	public bool isnitro;
+	public float targetdistance;
 	
 	void Start () {
 		tr=transform;
+		targetdistance=distance;
 	}
  
 	void Update () {
+		distance=Mathf.SmoothDamp(distance,targetdistance,ref yVelocity,smooth);
 		Vector3 direction = tr.rotation * -Vector3.forward;
         float targetDistance  = AdjustLineOfSight(target.position + new Vector3(0, haight, 0), direction);
        
