@@ -41,8 +41,10 @@ public class RaceTests {
 	public void TheLightsCountDownThenEveryoneGoes() {
 		string start = new Device().Run("load circuit", "show light1", "wait 1.1", "show light1", "show light2", "wait 2", "show light3",
 			"show playerbike", "show opponent3", "wait 1.4", "show playerbike", "show opponent3");
-		Assert.Equal(new[] { "hidden", "shown", "hidden", "shown" }, new[] { "light1", "light1", "light2", "light3" }
-			.Select((l, i) => Device.Shown(start, l)[l == "light1" ? i : 0].Split(' ')[1].TrimEnd(',')));
+		Assert.StartsWith("light1: hidden", Device.Shown(start, "light1")[0]);
+		Assert.StartsWith("light1: shown", Device.Shown(start, "light1")[1]);
+		Assert.StartsWith("light2: hidden", Device.Shown(start, "light2")[0]);
+		Assert.StartsWith("light3: shown", Device.Shown(start, "light3")[0]);
 		Assert.Contains("position (2.00, 20.40, 0.00)", Device.Shown(start, "playerbike")[0]);
 		Assert.Contains("position (-2.00, 20.40, -2.00)", Device.Shown(start, "opponent3")[0]);
 		Assert.DoesNotContain("position (2.00, 20.40, 0.00)", Device.Shown(start, "playerbike")[1]);
