@@ -18,7 +18,6 @@ static partial class Program {
 	static float until;
 
 	static void Main() {
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Register();
 		string line;
 		while ((line = Console.ReadLine()) != null) {
@@ -27,14 +26,14 @@ static partial class Program {
 			switch (w[0]) {
 				case "load": Engine.Load(w[1]); Engine.Frame(); break;
 				case "click": Click(w[1], w.Length > 2 ? w[2] : null); break;
-				case "tilt": Input.acceleration = new Vector3(float.Parse(w[1]), 0, 0); break;
+				case "tilt": Input.acceleration = new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture), 0, 0); break;
 				case "touch":
-					Input.touches = new[] { new Touch { position = new Vector2(float.Parse(w[1]), float.Parse(w[2])), phase = TouchPhase.Stationary } };
+					Input.touches = new[] { new Touch { position = new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)), phase = TouchPhase.Stationary } };
 					break;
 				case "release": Input.touches = Input.touches.Select(t => new Touch { position = t.position, phase = TouchPhase.Ended }).ToArray(); break;
 				case "wait":
 					// game time runs to where all the waits add up to, whole frames at a time
-					for (until = Math.Max(until, Time.time) + float.Parse(w[1]); Time.time + Time.deltaTime / 2 < until;) Engine.Frame();
+					for (until = Math.Max(until, Time.time) + float.Parse(w[1], CultureInfo.InvariantCulture); Time.time + Time.deltaTime / 2 < until;) Engine.Frame();
 					break;
 				case "show": Show(w[1]); break;
 				case "pref":

@@ -84,7 +84,7 @@ public class ChallengeResultController : MonoBehaviour {
 		url="http://203.0.113.10/highwayrider/challenge.php";
 		form.AddField("from",muuid);
 		form.AddField("to",oppuuid);
-		form.AddField("score",mtime.ToString());
+		form.AddField("score",mtime.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		form.AddField("name",mname);
 		
 		www=new WWW(url,form);
@@ -136,7 +136,7 @@ public class ChallengeResultController : MonoBehaviour {
 		string url="http://203.0.113.10/highwayrider/setHighScore.php";
 		
 		form.AddField("uid",muuid);
-		form.AddField("score",mtime.ToString());
+		form.AddField("score",mtime.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		
 		WWW www=new WWW(url,form);
 		

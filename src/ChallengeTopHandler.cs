@@ -38,7 +38,7 @@ public class ChallengeTopHandler : MonoBehaviour{
             string uuid = (string)n[i]["UID"];
 
             if(uuid != SystemInfo.deviceUniqueIdentifier){
-                OnlinePlayer p=new OnlinePlayer((string)n[i]["UID"],(string)n[i]["NAME"],float.Parse((string)n[i]["highscore"]));
+                OnlinePlayer p=new OnlinePlayer((string)n[i]["UID"],(string)n[i]["NAME"],float.Parse((string)n[i]["highscore"],System.Globalization.CultureInfo.InvariantCulture));
                 p.initliaze(i,tableheaders,onlineplayerprefabs);
             }
         }

@@ -30,6 +30,10 @@ public class CircuitRace : RaceType {
 				BikerRaceProperties brp = bikersraceproperties[i];
 				
 				if(brp.currentlap == totallaps){
+					if(!brp.listedinstandings){
+						standings.Add(brp);
+						brp.listedinstandings = true;
+					}
 					if(brp.playertype == BikerRaceProperties.Type.player){
 						isgamestart = false;
 						racemanager.endGame();

@@ -6,6 +6,10 @@ using UnityEngine;
 public class FinishLine : MonoBehaviour {
 	public static bool wrongDir =false;
 	
+	void Start(){
+		wrongDir=false;
+	}
+	
 	void OnTriggerEnter(Collider other){
 		try{
 		// Assumes the collider sits three levels below the bike root. Shallower objects throw and

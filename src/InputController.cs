@@ -101,7 +101,7 @@ public class InputController : MonoBehaviour {
 		}
 		
 		// Smooth with time
-		curAc=Mathf.Lerp(curAc,Input.acceleration.x,Time.deltaTime/smooth);
+		curAc=Mathf.Lerp(curAc,Input.acceleration.x-zeroAc,Time.deltaTime/smooth);
 		
 		// Set moving axes
 		h=Mathf.Clamp(curAc*sensH,-1,1);

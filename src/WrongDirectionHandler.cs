@@ -18,6 +18,7 @@ public class WrongDirectionHandler : MonoBehaviour {
 	private int j ;
 
 	void Start () {
+		wrongDir=false;
 		initposition = transform.position;
 		destposition = destination.transform.position;
 		path = new NavMeshPath();

@@ -27,6 +27,13 @@ public class OnlineTests {
 		Assert.Contains("names: shown, rows \"Ann\", position", bobs);
 		Assert.Contains("besttimes: shown, rows \"00:00:20\", position", bobs);
 
+		// a phone that writes 20,5 for 20.5 still sends and reads the times with a point
+		var cy = new Device(server) { locale = "de_DE.UTF-8" };
+		cy.Run("pref alias Cy", "load menuscene", "wait 0.1");
+		cy.Run(RaceThen().Prepend($"pref OpponentUUID {bob.id}").Prepend("pref ischallenge 1").ToArray());
+		Assert.Contains($"\"from\":\"{cy.id}\",\"to\":\"{bob.id}\",\"score\":\"20.", server.Post($"getChallenge.php?UUID={bob.id}"));
+		Assert.Contains("besttimes: shown, rows \"00:00:20\", \"00:00:00\", position", cy.Run("load top5", "wait 0.1", "show besttimes"));
+
 		var offline = new Device();
 		offline.Run("pref ischallenge 1", "pref OpponentUUID x", "pref OpponentLapTime 30");
 		Assert.Contains("Please check\n internet connection.\n Challenge not send", offline.Run(RaceThen("show challengetext")));

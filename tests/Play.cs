@@ -9,6 +9,8 @@ using System.Text.RegularExpressions;
 public class Device {
 	public readonly string id = "d" + Guid.NewGuid().ToString("N")[..8];
 	readonly int port;
+	// the phone's language and number format
+	public string locale = "C.UTF-8";
 
 	public Device(Server server = null) { port = server?.port ?? 1; }
 
@@ -20,6 +22,7 @@ public class Device {
 		start.Environment["DEVICE_EMAIL"] = id + "@mail.test";
 		start.Environment["PLAYERPREFS"] = Path.Combine(Path.GetTempPath(), id + ".json");
 		start.Environment["http_proxy"] = "http://127.0.0.1:" + port;
+		start.Environment["LC_ALL"] = locale;
 		using var game = Process.Start(start);
 		game.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
 		game.StandardInput.Close();

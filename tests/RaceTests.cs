@@ -35,6 +35,10 @@ public class RaceTests {
 		var upgraded = new Device();
 		upgraded.Run("pref isengineupgrade 1");
 		Assert.True(Speed(upgraded.Run(timed)) > Speed(new Device().Run(timed)));
+
+		// a tilt held when the race loads is the phone's level
+		string held = new Device().Run("tilt 0.3", "load intro", "load circuit", go, "wait 2", "show playerbike");
+		Assert.Equal(-90, Heading(held), 0.5);
 	}
 
 	[Fact]
@@ -55,15 +59,16 @@ public class RaceTests {
 	public void CircuitRaceCountsLapsAndPositionsAndEndsWithThePlayersLastLap() {
 		string race = new Device().Run(new[] { "load intro", "pref alias Ann", "load circuit", "wait 5", "show position",
 			"wait 1", "show position", "show totallaps", "show totalplayers" }.Concat(AlongTheTrack(20)).Concat(new[] { "show currentlap", "show laptime" })
-			.Concat(AlongTheTrack(20)).Concat(new[] { "show currentlap", "show playertime", "show playername", "pref LapTime" }).ToArray());
+			.Concat(AlongTheTrack(20)).Concat(new[] { "show currentlap", "show playertime", "show playername", "pref LapTime" })
+			.Concat(new[] { "click restart", "wait 0.1", "load circuit", "wait 6" }).Concat(AlongTheTrack(20)).Append("show currentlap").ToArray());
 		string[] position = Device.Shown(race, "position");
 		Assert.Equal("position: shown, text \"2\"", position[0]);
 		Assert.Equal("position: shown, text \"1\"", position[1]);
 		Assert.Contains("totallaps: shown, text \"/2\"", race);
 		Assert.Contains("totalplayers: shown, text \"/4\"", race);
-		Assert.Contains("currentlap: shown, text \"1\"", race);
+		Assert.Equal(new[] { "currentlap: shown, text \"1\"", "currentlap: not in the scene", "currentlap: shown, text \"1\"" },
+			Device.Shown(race, "currentlap"));
 		Assert.Contains("laptime: shown, text \"00:00:2", race);
-		Assert.Contains("currentlap: not in the scene", race);
 		Assert.Contains("playername: shown, text \"Ann\"", race);
 		float laptime = Device.Number(race, "LapTime =");
 		Assert.InRange(laptime, 25, 42);
