@@ -33,7 +33,7 @@ public class BikeResetHandler : MonoBehaviour {
 	public void resetbike(Transform biketransform){
 		
 		if(foundpath){
-			float shortestdoubledistance = Vector3.Distance(waypoints[0], biketransform.position);
+			float shortestdistance = Vector3.Distance(waypoints[0], biketransform.position);
 			Vector3 wp = waypoints[0];
 			// If corner 0 stays nearest, wpafter stays corner 1. The last corner wraps to corner
 			// 0.
@@ -41,7 +41,7 @@ public class BikeResetHandler : MonoBehaviour {
 			
 			for(int i=1;i<waypoints.Length;i++){
 				float currentdist = Vector3.Distance(waypoints[i], biketransform.position);
-				if(currentdist < shortestdoubledistance){
+				if(currentdist < shortestdistance){
 					wp = waypoints[i];
 					if(i == waypoints.Length - 1){
 						wpafter = waypoints[0];
@@ -49,7 +49,7 @@ public class BikeResetHandler : MonoBehaviour {
 					else{
 						wpafter = waypoints[i+1];
 					}
-					shortestdoubledistance = currentdist;
+					shortestdistance = currentdist;
 				}
 			}
 			// Height is fixed; only x and z come from the corner.

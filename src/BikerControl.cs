@@ -74,7 +74,7 @@ public class BikerControl : MonoBehaviour
 	private int bikestate;
 
 
-	private BikeResetHandler bikeresthandler;
+	private BikeResetHandler bikeresethandler;
 
 
 	private bool isnitro=false;
@@ -143,8 +143,8 @@ public class BikerControl : MonoBehaviour
 		if(engineupgrade==1){
 			torque=torque+0.1f*torque;
 		}
-		int nitrofollupgrade=PlayerPrefs.GetInt("isnitrofull");
-		if(nitrofollupgrade==1){
+		int nitrofullupgrade=PlayerPrefs.GetInt("isnitrofull");
+		if(nitrofullupgrade==1){
 			bike.setNitrolevel(100);
 		}
 		
@@ -152,7 +152,7 @@ public class BikerControl : MonoBehaviour
 
 		
 		// bike resethandler
-		bikeresthandler=GameObject.FindGameObjectWithTag("bikeresethandler").GetComponent<BikeResetHandler>();
+		bikeresethandler=GameObject.FindGameObjectWithTag("bikeresethandler").GetComponent<BikeResetHandler>();
 		
 		// wrong direction handler
 		wrongdirectionhandler=GameObject.FindGameObjectWithTag("wrongdirectionhandler").GetComponent<WrongDirectionHandler>();
@@ -292,8 +292,8 @@ public class BikerControl : MonoBehaviour
 
 	
 	public void setStartGame(bool val){
-		bool val2=bikeanimator.GetBool("StartGame");
-		if(!val2){
+		bool startgame=bikeanimator.GetBool("StartGame");
+		if(!startgame){
 			bikeanimator.SetBool ("StartGame",val);
 		}
 	}
@@ -363,7 +363,7 @@ public class BikerControl : MonoBehaviour
 	}
 	
 	public void resetbike(){
-		bikeresthandler.resetbike(tr);
+		bikeresethandler.resetbike(tr);
 	}
 	
 	public void setNitro(bool val){

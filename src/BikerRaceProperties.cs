@@ -78,7 +78,7 @@ public class BikerRaceProperties : MonoBehaviour, System.IComparable<BikerRacePr
 				steerbehaviour.donewaypoints = true;
 			}
 			
-			distanceleft = calulatedistanceleft(points);
+			distanceleft = calculatedistanceleft(points);
 			
 			// The HUD is touched only when position or lap changes.
 			if(playertype == Type.player && position != lastposition){
@@ -112,7 +112,7 @@ public class BikerRaceProperties : MonoBehaviour, System.IComparable<BikerRacePr
 	/// Sum of segment lengths between corners, e.g. (0,0,0),(3,0,4),(3,0,10) gives 5 + 6 = 11.
 	/// Fewer than two corners gives 0.
 	/// </summary>
-	private float calulatedistanceleft(Vector3[] points){
+	private float calculatedistanceleft(Vector3[] points){
 		float dist = 0.0f;
 		for(int i=1;i<points.Length;i++){
 			dist += (points[i] - points[i-1]).magnitude;

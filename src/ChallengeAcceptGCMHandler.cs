@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ChallengeAcceptGCMHandler : MonoBehaviour {
 
-	private AndroidCenter c;
+	private AndroidCenter center;
 	
 	private string url;
 	private string alias;
@@ -12,13 +12,13 @@ public class ChallengeAcceptGCMHandler : MonoBehaviour {
 	private string email;
 	
 	void Start(){
-		c=new AndroidCenter();
+		center=new AndroidCenter();
 	}
 	
 	public void onGCMReceived(string mssg){
 		Debug.Log("GCMRe "+mssg);
-		ChallengeAcceptHandler ss=GameObject.FindGameObjectWithTag("challengeaccepthandler").GetComponent<ChallengeAcceptHandler>();
-		StartCoroutine(ss.sendPlayerInfo());
+		ChallengeAcceptHandler challengeaccepthandler=GameObject.FindGameObjectWithTag("challengeaccepthandler").GetComponent<ChallengeAcceptHandler>();
+		StartCoroutine(challengeaccepthandler.sendPlayerInfo());
 
 	}
 	

@@ -3,13 +3,13 @@ using System.Collections;
 
 public class ChallengeAcceptHandler : MonoBehaviour {
 	
-	private AndroidCenter c;
+	private AndroidCenter center;
 	
 	void Start(){
-		c=new AndroidCenter();
+		center=new AndroidCenter();
 
-		if(c.getRegistrationID()==string.Empty){
-			c.registerForGCM("YOUR_GCM_SENDER_ID");
+		if(center.getRegistrationID()==string.Empty){
+			center.registerForGCM("YOUR_GCM_SENDER_ID");
 		}else{
 			StartCoroutine(isplayerexist());
 		}
@@ -54,8 +54,8 @@ public class ChallengeAcceptHandler : MonoBehaviour {
 		string alias=PlayerPrefs.GetString("alias");
 		string score="0";
 		string uid=SystemInfo.deviceUniqueIdentifier;
-		string gcm=c.getRegistrationID();
-		string email=c.getEmail();
+		string gcm=center.getRegistrationID();
+		string email=center.getEmail();
 		
 		Debug.Log(alias+" "+score+" "+uid);
 		

@@ -11,7 +11,7 @@ public class ChallengeResultController : MonoBehaviour {
 	private WWW www;
 	private string url;
 
-	private GameObject racemangerobj;
+	private GameObject racemanagerobj;
 	
 	private float mtime,otime;
 	private string oppuuid;
@@ -31,7 +31,7 @@ public class ChallengeResultController : MonoBehaviour {
 	}
 	
 	void Start () {
-		racemangerobj=GameObject.FindGameObjectWithTag("racemanager");
+		racemanagerobj=GameObject.FindGameObjectWithTag("racemanager");
 		
 		mtime=PlayerPrefs.GetFloat("LapTime");
 		oppuuid=PlayerPrefs.GetString("OpponentUUID");
@@ -151,7 +151,7 @@ public class ChallengeResultController : MonoBehaviour {
 	
 	
 	public void restart(){
-		Destroy(racemangerobj);
+		Destroy(racemanagerobj);
 		Application.LoadLevel("intro");
 	}
 	

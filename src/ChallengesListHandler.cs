@@ -39,7 +39,7 @@ public class ChallengesListHandler : MonoBehaviour{
 
             if(uuid != SystemInfo.deviceUniqueIdentifier){
                 OnlinePlayer p=new OnlinePlayer((string)n[i]["UID"],(string)n[i]["NAME"],float.Parse((string)n[i]["highscore"],System.Globalization.CultureInfo.InvariantCulture));
-                p.initliaze(i,tableheaders,onlineplayerprefabs);
+                p.initialize(i,tableheaders,onlineplayerprefabs);
             }
         }
     }

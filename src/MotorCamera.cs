@@ -15,7 +15,7 @@ public class MotorCamera : MonoBehaviour {
 	float xVelocity;
 	int Switch;
 	float backAngle;
-	Bike carScript;
+	Bike bikeScript;
 	public LayerMask lineOfSightMask = 0;
 	Transform tr;
 	

@@ -16,7 +16,7 @@ public class OnlinePlayer {
 		this.highscore=highscore;
 	}
 	
-	public void initliaze(int row, GameObject[] tableheaders, GameObject[] onlineplayerprefabs){
+	public void initialize(int row, GameObject[] tableheaders, GameObject[] onlineplayerprefabs){
 		string besttime=string.Format("{0:00}:{1:00}:{2:00}", Mathf.Floor(highscore/3600), Mathf.Floor(highscore/60%60), Mathf.Floor(highscore%60));
 		string[] values={name, besttime};
 		

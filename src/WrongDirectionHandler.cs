@@ -15,7 +15,7 @@ public class WrongDirectionHandler : MonoBehaviour {
 	public static bool wrongDir =false;
 	
 	private Waypoint[] waypoints;
-	private int j ;
+	private int currentcorner ;
 
 	void Start () {
 		wrongDir=false;
@@ -41,40 +41,40 @@ public class WrongDirectionHandler : MonoBehaviour {
 		
 		// Needs at least two corners, since waypoints[1] is read. Always returns true.
 		if(foundpath){
-			float shortestdoubledistance = Vector3.Distance(waypoints[0].position, biketransform.position);
+			float shortestdistance = Vector3.Distance(waypoints[0].position, biketransform.position);
 			Waypoint wp = waypoints[0];
 			Waypoint wpafter = waypoints[1];
-			int newj=0;
+			int nearestcorner=0;
 			
 			for(int i=1;i<waypoints.Length;i++){
 				float currentdist = Vector3.Distance(waypoints[i].position, biketransform.position);
-				if(currentdist < shortestdoubledistance){
+				if(currentdist < shortestdistance){
 					wp = waypoints[i];
-					newj = i;
-					shortestdoubledistance = currentdist;
+					nearestcorner = i;
+					shortestdistance = currentdist;
 				}
 			}
 			
-			var breakout = Mathf.Abs(newj - j);
+			var cornerjump = Mathf.Abs(nearestcorner - currentcorner);
 			// A jump of more than 10 corners is read as crossing the start: jumping toward the end
 			// means riding backward over it, so a lap is taken away.
-			if(breakout>10){		
-				if(newj>j){
+			if(cornerjump>10){		
+				if(nearestcorner>currentcorner){
 					wrongDir=true;
 					biketransform.GetComponent<BikerRaceProperties>().currentlap-=1;
 				}
 				else{
 					biketransform.GetComponent<BikerRaceProperties>().currentlap+=1; 
 				}
-				j=newj;
+				currentcorner=nearestcorner;
 			}else{
-				if(newj>j){
+				if(nearestcorner>currentcorner){
 					wrongDir=false;
-				   	j = newj;
+				   	currentcorner = nearestcorner;
 				}
-				else if(newj<j){
+				else if(nearestcorner<currentcorner){
 					wrongDir=true;
-				 	j = newj;
+				 	currentcorner = nearestcorner;
 				}
 			}
 		}
