@@ -181,7 +181,7 @@ public class BikerControl : MonoBehaviour
 			particleaccel.SetActive(true);
 			if(audioSource!=null){
 				float motorRPM = bike.getMotorRPM()-2000;
-				float soundpitch=Mathf.Clamp(1+(((motorRPM - idleRPM) / (shiftUpRPM - idleRPM))*1),1,10);
+				float soundpitch=Mathf.Clamp(1+((motorRPM - idleRPM) / (shiftUpRPM - idleRPM)),1,10);
 				audioSource.pitch=soundpitch;
 				
 				float sound=PlayerPrefs.GetFloat("sound");
@@ -245,7 +245,7 @@ public class BikerControl : MonoBehaviour
 			tr.position=initposition;
 		}
 		
-		if((bike.getVelocity()).magnitude<2){
+		if(bike.getVelocity().magnitude<2){
 			bike.setVelocity(Vector3.zero);
 			particledrive.SetActive(false);
 		}else{
@@ -267,7 +267,7 @@ public class BikerControl : MonoBehaviour
 			if(isnitro && bike.getNitroLevel()>0.5f){
 				cameramotionblur.enabled=true;
 				motionbluramt=0.5f;
-				rigidbody.AddForce(-1*tr.forward*2500);
+				rigidbody.AddForce(-tr.forward*2500);
 				for(int i=0;i<nitrosparticle.Length;i++){
 					nitrosparticle[i].SetActive(true);
 				}

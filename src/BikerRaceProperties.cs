@@ -64,8 +64,6 @@ public class BikerRaceProperties : MonoBehaviour, System.IComparable<BikerRacePr
 		// updates.
 		try{
 		
-		Vector3 pos = new Vector3(targetPosition.x, targetPosition.y, tr.position.z); 
-		
 		// The path is recalculated every frame from the rider's current position.
 		bool pathfound = NavMesh.CalculatePath(tr.position, targetPosition, 13, path);
 		

@@ -30,7 +30,7 @@ public class ChallengeAcceptHandler : MonoBehaviour {
 			Debug.Log(www.text);
 		
 			SimpleJSON.JSONNode node=SimpleJSON.JSON.Parse(www.text);
-		    string uuid=(string)node[0]["UID"];
+		    string uuid=node[0]["UID"];
 			if(uuid==null){
 				StartCoroutine(sendPlayerInfo());
 			}else{

@@ -35,10 +35,10 @@ public class ChallengeTopHandler : MonoBehaviour{
         SimpleJSON.JSONNode n=SimpleJSON.JSON.Parse(www.text);
 		
 		for(int i = 0; i<n.Count; i++){
-            string uuid = (string)n[i]["UID"];
+            string uuid = n[i]["UID"];
 
             if(uuid != SystemInfo.deviceUniqueIdentifier){
-                OnlinePlayer p=new OnlinePlayer((string)n[i]["UID"],(string)n[i]["NAME"],float.Parse((string)n[i]["highscore"],System.Globalization.CultureInfo.InvariantCulture));
+                OnlinePlayer p=new OnlinePlayer(uuid,n[i]["NAME"],float.Parse(n[i]["highscore"],System.Globalization.CultureInfo.InvariantCulture));
                 p.initialize(i,tableheaders,onlineplayerprefabs);
             }
         }

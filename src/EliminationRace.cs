@@ -29,8 +29,8 @@ public class EliminationRace : RaceType {
 		if(isgamestart){
 			currenttime+=time;
 			
-			// The countdown shown is 20 minus elapsed, e.g. 7.5 s elapsed shows 12.5.
-			racemanager.setEliminationTime(20-currenttime, totalbikersleft);
+			// The countdown shown is eliminationtime minus elapsed, e.g. 7.5 s elapsed shows 12.5.
+			racemanager.setEliminationTime(eliminationtime-currenttime, totalbikersleft);
 			
 			if(currenttime >= eliminationtime && totalbikersleft > 1){
 				doElimination();

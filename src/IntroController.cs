@@ -25,7 +25,7 @@ public class IntroController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Screen.sleepTimeout=(int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout=SleepTimeout.NeverSleep;
 		aliaspopup.SetActive(false);
 		
 		alias=PlayerPrefs.GetString("alias");

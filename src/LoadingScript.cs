@@ -19,8 +19,7 @@ public class LoadingScript : MonoBehaviour {
 		
 		AsyncOperation async = Application.LoadLevelAsync(levelname);
 		while(!async.isDone){
-			float loaded = async.progress;
-			progressLoad.sliderValue = loaded;
+			progressLoad.sliderValue = async.progress;
 			yield return 0;
 		}
 	}

@@ -75,9 +75,6 @@ public class MotorAnimation : MonoBehaviour {
 								playeranimation.CrossFade(ride,0.5f);
 							}
 						}
-						else
-						{
-						}
 					}
 					else
 					{
