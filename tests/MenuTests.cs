@@ -1,4 +1,4 @@
-// Jobs 1 to 5: intro, main menu, menu buttons, garage, upgrades.
+// The intro, main menu, menu buttons, garage, upgrades.
 public class MenuTests {
 	[Fact]
 	public void IntroStoresTheStartingValuesOnceAndAsksForTheAliasFirst() {

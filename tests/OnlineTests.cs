@@ -1,4 +1,4 @@
-// Jobs 13 to 15: the result screen, online registration, top 5 and the players list.
+// The result screen, online registration, top 5 and the players list.
 public class OnlineTests {
 	// Held still at the start of an elimination race, the player goes out last 20 s after the start.
 	static string[] RaceThen(params string[] commands) =>

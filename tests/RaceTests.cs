@@ -1,4 +1,4 @@
-// Jobs 6 to 12: riding, the start, circuit and elimination races, opponents, wrong way, bike reset.
+// Riding, the start, circuit and elimination races, opponents, wrong way, bike reset.
 public class RaceTests {
 	const string go = "wait 4.5";
 
